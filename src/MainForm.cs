@@ -6,9 +6,6 @@ using System.Xml.Serialization;
 
 namespace iAppStarter
 {
-    /// <summary>
-    /// Lists the programs to start in a grid; the list is loaded from and saved to an XML file.
-    /// </summary>
     public class MainForm : Form
     {
         private static readonly XmlSerializer serializer = new XmlSerializer(typeof(BindingList<ProgramInfo>));

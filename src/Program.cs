@@ -10,7 +10,6 @@ namespace iAppStarter
         public static void Main()
         {
             string listPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), BuildInfo.ProgramName + ".xml");
-            Application.EnableVisualStyles();
             Application.Run(new MainForm(listPath));
         }
     }

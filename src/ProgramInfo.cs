@@ -61,14 +61,19 @@ namespace iAppStarter
                 // Reuses nothing from an exited process; a fresh Process is built each start.
                 if (proc == null || proc.HasExited)
                 {
-                    proc = new Process();
-                    proc.StartInfo.FileName = this.FileName.Trim();
+                    Process process = new Process();
+                    process.StartInfo.FileName = this.FileName.Trim();
                     if (!String.IsNullOrWhiteSpace(this.Arguments))
                     {
                         // Arguments stay unset when blank, so whitespace alone is never passed.
-                        proc.StartInfo.Arguments = this.Arguments.Trim();
+                        process.StartInfo.Arguments = this.Arguments.Trim();
                     }
-                    proc.Start();
+                    process.Start();
+                    if (proc != null)
+                    {
+                        proc.Dispose();
+                    }
+                    proc = process;
                 }
             }
         }
@@ -85,8 +90,9 @@ namespace iAppStarter
                 // not be sent.
                 if (!gracefully)
                 {
-                    // Close releases this handle only; it does not end the process.
+                    // Close releases this handle only; it does not end the process, which is then no longer tracked.
                     proc.Close();
+                    proc = null;
                 }
             }
         }

@@ -59,7 +59,10 @@ namespace iAppStarter
             MainForm form = this.NewForm();
             Programs(form).Add(new ProgramInfo(" "));
             Programs(form).Add(this.Writer("started", false));
+            Programs(form)[1].FileName = "missing";
             form.Show();
+            Assert.Throws<Win32Exception>(() => Click(form, "Start"));
+            Programs(form)[1].FileName = "sh";
             Click(form, "Start");
             Click(form, "Start");
             Thread.Sleep(1000);
